@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CheatButton : UIButton {
+
+	public override void Released ()
+	{
+		TrophyManager.UnlockAll ();
+
+	}
+}

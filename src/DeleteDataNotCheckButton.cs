@@ -1,0 +1,14 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class DeleteDataNotCheckButton : UIButton 
+{
+
+	public override void Released ()
+	{
+		base.Released ();
+
+        UIManager.SwitchUI(1);
+
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using DG.Tweening;
+using System.Collections;
+
+public class TitleUIBackButton : UIButton 
+{
+
+	public override void Released ()
+	{
+
+		StartCoroutine (Switcher ());
+
+	}
+
+	IEnumerator Switcher()
+	{
+		
+		yield return null;
+		UIManager.SwitchUI(0);
+        
+    }
+
+	public override float StartAnimation (float progress)
+	{
+		return base.StartAnimation (progress);
+	}
+}
