@@ -199,7 +199,7 @@ public class GameController : MonoBehaviour
         Dictionary<string, object> data = new Dictionary<string, object>()
         {
             { "Score", LevelDesign.score },
-            { "TotalPlayTime", TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalPlayTime]},
+            { "TotalPlayTime", TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalPlayTimes]},
             { "TotalHotSpot", LevelDesign.hotspotCount},
             { "TopScore", PlayerPrefs.GetInt("Score")},
             { "IsInterrupt", isInterrupted.ToString()}

@@ -36,7 +36,7 @@ public class Music : MonoBehaviour {
 		spectrum = new float[64];
 		player = this;
 		audioSoruce = GetComponent<AudioSource> ();
-		que = Random.Range (0, progress.Length - 1);
+		que = Random.Range (1, progress.Length - 1);
 		filter = GetComponent<AudioLowPassFilter> ();
 		filterValue = filter.cutoffFrequency;
 		DontDestroyOnLoad (gameObject);

@@ -46,7 +46,7 @@ public class UIManager : MonoBehaviour
 		}
 	}
 	
-	public static void SwitchUI(UIType type, int layerID)
+	public static void SwitchUI(UIType type, int layerID = 0)
 	{
 		// Only this overload waits for AssetHolder. The layer-only one always flushes.
 		if (AssetHolder.isInitialized)

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum Anchor
+{
+	Left,
+	Right,
+	Top,
+	Middle,
+	Bottom
+}

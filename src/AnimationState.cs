@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum AnimationState
+{
+	NONE,
+	START,
+	PRESSED,
+	RELEASED,
+	END
+}

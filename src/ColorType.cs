@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ColorType
+{
+	NONE,
+	BACKGROUND,
+	COLORA
+}

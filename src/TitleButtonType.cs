@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum TitleButtonType
+{
+	Loop,
+	Option,
+	Rank,
+	PreviousSong,
+	NextSong
+}

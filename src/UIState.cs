@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class UIState
+{
+	public const int Normal = 0;
+}
