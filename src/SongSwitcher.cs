@@ -229,9 +229,6 @@ public class SongSwitcher : MonoBehaviour {
 			}
 		} else {
 			tapToStart = AssetHolder.GetTextValue("Tap To Start");
-			if (SmartLocalization.LanguageManager.Instance.CurrentlyLoadedCulture.languageCode == "ar") {
-				tapToStart = ArabicSupport.ArabicFixer.Fix(AssetHolder.GetTextValue("Tap To Start"), true, true);
-			}
 		}
 		if (tapToStart == AssetHolder.GetTextValue("Tap To Start")) {
 			TitleScore.instance.tapToStart.transform.position = new Vector3(0, 2.09f, -9.5f);

@@ -170,7 +170,7 @@ public class TrophyManager : MonoBehaviour
                     break;
                 case TrophyGift.WhoYouAre:
                     isCondition = CompareCondition(TrophyGift.WhoYouAre,    DataType.TotalPlayTimes,     100, CompareMethod.GreaterEqual);
-                    tag = "Who Your Are";
+                    tag = "Who You Are";
                     gpg = "ACHIEVEMENT_ID_WHO_YOU_ARE";
                     break;
                 case TrophyGift.Apocalypse:
