@@ -1,7 +1,7 @@
 // The example: the host's part of the game, what Unity would do on a phone. It registers the
 // stand-in scenes and prefabs (Scenes.cs, Prefabs.cs), starts scene 0, reads the player's input as
 // commands on standard input, one a line, and prints what is on the screen as text (`screen`).
-// Arguments: --data DIR, the folder for the saved preferences (default ~/.stomper).
+// Arguments: --data DIR, the folder for the saved preferences (default ~/.stomp-game).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +15,7 @@ static class Program {
 
 	static void Main(string[] args) {
 		Console.InputEncoding = Console.OutputEncoding = new UTF8Encoding(false);
-		string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".stomper");
+		string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".stomp-game");
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--data") data = args[i + 1];
 		Scenes.Register();

@@ -128,7 +128,7 @@ static class Scenes {
 		Add<CameraShake>(cam);
 		Add<TitleShade>(Spr("Shade", cam, 0, 0, 1, 20, 20).gameObject);
 		Add<TitleCam>(cam, t => {
-			t.text = Text("Title", cam, 0, 3.2f, 0.5f, "Beat Stomper");
+			t.text = Text("Title", cam, 0, 3.2f, 0.5f, "STOMP");
 			t.alphaFilter = Spr("AlphaFilter", cam, 0, 0, 0.9f, 20, 20);
 			t.highScoreAlphaFadeOutPar = Par("HighScoreFadePar", cam);
 			t.fadeToFull = Par("FadeToFull", cam);
@@ -191,7 +191,7 @@ static class Scenes {
 		Page("CreditsTitle", 0, 6.5f, "Credits", ColorType.COLORA);
 		Add<TextLocalizer>(Page("Thanks", 0, 4.25f, "").gameObject, t => t.key = "Credits.Thanks");
 		Page("Made", 6, 5.5f, "Music, code and art\nby the developers");
-		Page("Link", 6, 3.5f, "Get it on Google Play").goToUrl = "https://play.google.com/store/apps/details?id=com.SolsaTor.BeatStomperAndroid";
+		Page("Link", 6, 3.5f, "Visit our page").goToUrl = "https://example.com/";
 		Add<SlideHint>(Spr("SlideHintRight", null, 2, 4, 6, 0.3f, 0.3f).gameObject, h => h.boarderShift = -0.25f);
 		Add<SlideHint>(Spr("SlideHintLeft", null, 4, 4, 6, 0.3f, 0.3f).gameObject, h => h.boarderShift = 0.25f);
 	}
