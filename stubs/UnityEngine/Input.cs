@@ -9,7 +9,6 @@ namespace UnityEngine {
 	public enum KeyCode { None, Space, Escape, Z }
 
 	public struct Touch {
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
@@ -20,7 +19,7 @@ namespace UnityEngine {
 		static Vector2 hostPosition;
 		static bool touching, mouseDown, mouseUp, mouseHeld;
 		static Touch touch;
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> pendingDown = new HashSet<KeyCode>(), pendingUp = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; private set; }
@@ -35,11 +34,10 @@ namespace UnityEngine {
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 
 		internal static void Reset() {
 			hostTouching = hostDown = hostUp = touching = mouseDown = mouseUp = mouseHeld = false;
-			held.Clear(); down.Clear(); up.Clear(); pendingDown.Clear(); pendingUp.Clear();
+			down.Clear(); up.Clear(); pendingDown.Clear(); pendingUp.Clear();
 		}
 
 		internal static void TouchDown(Vector2 position) {
@@ -73,15 +71,11 @@ namespace UnityEngine {
 			if (touching) mousePosition = touch.position;
 			down.Clear();
 			up.Clear();
-			foreach (KeyCode k in pendingDown) {
-				down.Add(k);
-				held.Add(k);
-			}
+			foreach (KeyCode k in pendingDown) down.Add(k);
 			pendingDown.Clear();
 			foreach (KeyCode k in pendingUp) {
 				if (down.Contains(k)) continue;
 				up.Add(k);
-				held.Remove(k);
 			}
 			pendingUp.RemoveWhere(k => up.Contains(k));
 		}
