@@ -20,7 +20,7 @@ public class HighScoreButton : UIButton
             SA_Singleton<GooglePlayConnection>.Instance.Connect ();
         }
 
-        SA_Singleton<GooglePlayManager>.Instance.ShowLeaderBoardById ("YOUR_LEADERBOARD_ID");
+        SA_Singleton<GooglePlayManager>.Instance.ShowLeaderBoardById ("LEADERBOARD_ID_PLACEHOLDER");
     }
 
 	public void Update()

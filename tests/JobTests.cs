@@ -253,11 +253,17 @@ public class JobTests
 	[Fact]
 	public void LeaderboardAndAchievementsButtons()
 	{
-		Session s = Session.Play(Title + "tap HighScoreButton\ntap TrophyButton\n");
+		// A new top score of 2 in Lights between two taps, then a worse game.
+		Session s = Session.Play(Title + "tap HighScoreButton\ntap PreviousSong\ntap 540 700\nwait 3\n" + Jumps("1.5 1.5")
+			+ "wait 12\ntap HighScoreButton\n" + QuickGame + "tap HighScoreButton\ntap TrophyButton\n");
 
-		Assert.Equal(2, s.Lines.Count);
-		Assert.StartsWith("leaderboard: ", s.Lines[0]);
-		Assert.Equal("achievements: none", s.Lines[1]);
+		Assert.Equal(new[]
+		{
+			"leaderboard: LEADERBOARD_ID_PLACEHOLDER none",
+			"leaderboard: LEADERBOARD_ID_PLACEHOLDER 2",
+			"leaderboard: LEADERBOARD_ID_PLACEHOLDER 2",
+		}, s.Events("leaderboard:"));
+		Assert.Equal("achievements: none", Assert.Single(s.Events("achievements:")));
 	}
 
 	[Fact]
