@@ -271,6 +271,7 @@ public class AssetHolder : MonoBehaviour {
 			availableLanguages = languageManager.GetSupportedLanguages();
 		}
 		
+		SmartLocalization.LanguageManager.Instance.OnChangeLanguage -= OnLanguageChanged;
 		SmartLocalization.LanguageManager.Instance.OnChangeLanguage += OnLanguageChanged;
 	}
 

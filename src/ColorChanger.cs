@@ -47,7 +47,7 @@ public class ColorChanger : MonoBehaviour
         {
             mainCam.backgroundColor = backgroundColorFrom + ThemeManager.script.backgroundColorRatio * (backgroundColorTo - ((colorA + colorB) / 2f) * 1 * beatStrengh);
         }
-        else
+        else if (mainCam != null)
         {
             mainCam.backgroundColor = backgroundColorFrom + 0.1f * (backgroundColorTo - ((colorA + colorB) / 2f) * 1 * beatStrengh);
         }

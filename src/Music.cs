@@ -136,8 +136,7 @@ public class Music : MonoBehaviour {
 			float delta = (spectrum [i] - lastSpectrum [i]) / (lastSpectrum [i]);
 			lastSpectrumDelta [i] = delta;
 		}
-		lastSpectrum = spectrum;
-		lastSpectrumDelta = new float[lastSpectrum.Length];
+		spectrum.CopyTo (lastSpectrum, 0);
 		beat = spectrum[0];
 		mainCam = Camera.main;
 		if (mainCam.orthographic) {

@@ -166,13 +166,13 @@ public class PlayerBehavior : MonoBehaviour {
 				glowWave.startColor = Color.Lerp(ColorChanger.script.colorA, Color.clear, 0.5f);
 				glowWave.startLifetime = 1.2f;
 				glowWave.Play();
-				Sfx.player.PlayVoice(performer.stompVoice[Random.Range(0, performer.stompVoice.Length-1)]);
+				Sfx.player.PlayVoice(performer.stompVoice[Random.Range(0, performer.stompVoice.Length)]);
 				Sfx.player.PlaySFX(stomp);
 			} else {
 				parJump.Play();
 				shakeController.Shake(0.2f, 0.5f);
 				Sfx.player.PlaySFX(hitWall);
-				Sfx.player.PlayVoice(performer.landingVoice[Random.Range(0, performer.landingVoice.Length-1)]);
+				Sfx.player.PlayVoice(performer.landingVoice[Random.Range(0, performer.landingVoice.Length)]);
 			}
 			thisPlat.hotSpotScript.CheckHotSpot(this);
 			LevelDesign.ThisPlat = thisPlat;
@@ -185,7 +185,7 @@ public class PlayerBehavior : MonoBehaviour {
 			parJump.Play();
 			shakeController.Shake(0.1f, 0.4f);
 			Sfx.player.PlaySFX(hitWall);
-			Sfx.player.PlayVoice(performer.hitVoice[Random.Range(0, performer.hitVoice.Length-1)]);
+			Sfx.player.PlayVoice(performer.hitVoice[Random.Range(0, performer.hitVoice.Length)]);
 		}
 	}
 
@@ -199,7 +199,7 @@ public class PlayerBehavior : MonoBehaviour {
 			GameObject tmp = Instantiate(tweenEffect, performer.transform.position, Quaternion.identity) as GameObject;
 			tmp.transform.parent = performer.transform;
 			GameController.script.speedLine.gameObject.SetActive(true);
-			Sfx.player.PlayVoice(performer.chargeVoice[Random.Range(0, performer.chargeVoice.Length-1)]);
+			Sfx.player.PlayVoice(performer.chargeVoice[Random.Range(0, performer.chargeVoice.Length)]);
 		}
 	}
 
@@ -212,7 +212,7 @@ public class PlayerBehavior : MonoBehaviour {
 				shakeController.Shake(0.15f, 0.4f);
 				Sfx.player.PlaySFX(blast);
 				Instantiate(tweenEffect, transform.position, Quaternion.identity);
-				Sfx.player.PlayVoice(performer.jumpVoice[Random.Range(0, performer.jumpVoice.Length-1)]);
+				Sfx.player.PlayVoice(performer.jumpVoice[Random.Range(0, performer.jumpVoice.Length)]);
 				isInAir = true;
 				isStomped = false;
 			}

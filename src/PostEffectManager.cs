@@ -45,6 +45,7 @@ public class PostEffectManager : MonoBehaviour {
 		threshold = bloom.bloomThreshold;
 		intensity = bloom.bloomIntensity;
 		blurSize = bloom.sepBlurSpread;
+		iterations = bloom.bloomBlurIterations;
 		blendMode = bloom.screenBlendMode;
 	}
 }

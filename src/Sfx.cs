@@ -59,6 +59,7 @@ public class Sfx : MonoBehaviour {
 
 	void StopAll() {
 		foreach (var x in playingSfx.ToArray()) {
+			x.Stop();
 			IdleSfx.Add(x);
 			playingSfx.Remove(x);
 		}
@@ -67,12 +68,12 @@ public class Sfx : MonoBehaviour {
 	public void SwitchMuteSFX() {
 		isMute = !isMute;
 		if (isMute) StopAll();
-		else player.PlaySFX(onUnMuteSFX[Random.Range(0, onUnMuteSFX.Length-1)]);
+		else player.PlaySFX(onUnMuteSFX[Random.Range(0, onUnMuteSFX.Length)]);
 	}
 
 	public void SwitchMuteVoice() {
 		isMuteVoice = !isMuteVoice;
 		if (isMuteVoice) StopAll();
-		else player.PlaySFX(onUnMuteVoice[Random.Range(0, onUnMuteVoice.Length-1)]);
+		else player.PlayVoice(onUnMuteVoice[Random.Range(0, onUnMuteVoice.Length)]);
 	}
 }

@@ -78,8 +78,8 @@ public class SineMovements : MonoBehaviour {
 				to = 1 - Mathf.Abs(to % 2 - 1);
 				return to - from;
 			case Wave.Square:
-				from = Mathf.Sign(from - 0.5f);
-				to = Mathf.Sign(to - 0.5f);
+				from = Mathf.Sign(from % 1f - 0.5f);
+				to = Mathf.Sign(to % 1f - 0.5f);
 				return to - from;
 			default:
 			return 0;

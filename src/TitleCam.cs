@@ -201,7 +201,7 @@ public class TitleCam : MonoBehaviour
         else
         {
             ScenePreloader.LoadScene(Music.player.que);
-            Sfx.player.PlaySFX(PlayerBehavior.performer.gameStartVoice[Random.Range(0, PlayerBehavior.performer.gameStartVoice.Length - 1)], 2f);
+            Sfx.player.PlaySFX(PlayerBehavior.performer.gameStartVoice[Random.Range(0, PlayerBehavior.performer.gameStartVoice.Length)], 2f);
         }
 
         fadeToFull.Play();

@@ -44,9 +44,6 @@ public class TrophyManager : MonoBehaviour
 
     public static void UnlockAll()
     {
-        for (int i = 0; i < trophies.Length; i++)
-            trophies[i] = 1;
-
         SetDataValue(DataType.TotalScores,      10000);
         SetDataValue(DataType.TotalPlayTimes,   100);
         SetDataValue(DataType.TotalHotSpots,    50);
@@ -58,6 +55,9 @@ public class TrophyManager : MonoBehaviour
         LevelDesign.score = 200;
         SetDataValue(DataType.ScoreInOneGame,   200);
         CheckTrophyAll(false);
+
+        for (int i = 0; i < trophies.Length; i++)
+            trophies[i] = 1;
         ScenePreloader.LoadScene("Title", true);
     }
 

@@ -35,8 +35,8 @@ public class UIButton : MonoBehaviour {
 		// Stops the previous state loop and easing, so a re-Init, as on every layer Flush,
 		// restarts the pop-in from zero scale.
 		StopAllCoroutines();
-		StartCoroutine(ButtonState());
 		animationCoroutine = null;
+		StartCoroutine(ButtonState());
 		//transform.position.x를 화면비에 따라서 on runtime edit 하는 조건문
 		if(isIgnoreScreen)
 		{

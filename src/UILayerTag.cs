@@ -19,7 +19,8 @@ public class UILayerTag : MonoBehaviour {
 		{
 			ub.layer = layer;
 			ub.Init();
-			buttons.Add(ub);
+			if(!buttons.Contains(ub))
+				buttons.Add(ub);
 		}
 	}
 	public void Flush(int currentLayer)

@@ -111,6 +111,7 @@ public class SfxTests
 
 		sfx.SwitchMuteSFX();
 		Assert.Empty(sfx.playingSfx);
+		Assert.False(sfx.IdleSfx[0].isPlaying);
 		sfx.PlaySFX(clip);
 		sfx.PlayMasterVoice(clip, 1f);
 		Assert.Empty(sfx.playingSfx);
@@ -129,5 +130,6 @@ public class SfxTests
 
 		sfx.SwitchMuteVoice();
 		Assert.Same(sfx.onUnMuteVoice[0], sfx.playingSfx[1].clip);
+		Assert.Same(sfx.voiceMixGroup, sfx.playingSfx[1].outputAudioMixerGroup);
 	}
 }

@@ -206,14 +206,16 @@ public class JobTests
 	[Fact]
 	public void UnlockAllByCheatButtonAndZKey()
 	{
-		Session button = Session.Play(Title + "tap TitleOption\ntap CheatButton\nwait 5\nscreen\n");
-		Session key = Session.Play(Title + "key z\nwait 5\nscreen\ntap 540 700\nwait 3\nscreen\n");
+		// Each song's unlock plays on the reloaded Title, the last one LΞGΞND's.
+		Session button = Session.Play(Title + "tap TitleOption\ntap CheatButton\nwait 1\nscreen\nwait 34\nscreen\n");
+		Session key = Session.Play(Title + "key z\nwait 35\nscreen\ntap 540 700\nwait 3\nscreen\n");
 
-		Assert.Equal("ui Title 0", button.Screens[0][1]);
-		Assert.Contains("text SongName: Level One", button.Screens[0]);
-		Assert.Contains("text TapToStart: Tap To Start", button.Screens[0]);
+		Assert.Contains("text HintLineTwo: LΞGΞND", button.Screens[0]);
+		Assert.Equal("ui Title 0", button.Screens[1][1]);
+		Assert.Contains("text SongName: LΞGΞND", button.Screens[1]);
+		Assert.Contains("text TapToStart: Tap To Start", button.Screens[1]);
 		Assert.Contains("text TapToStart: Tap To Start", key.Screens[0]);
-		Assert.Equal("scene Game2", key.Screens[1][0]);
+		Assert.Equal("scene Game8", key.Screens[1][0]);
 	}
 
 	[Fact]

@@ -100,14 +100,15 @@ public class TrophyManagerTests
 	public void UnlockAllKeepsEverySongAndReloadsTheTitle()
 	{
 		World.Fresh("Title");
+		World.Game();
 
 		TrophyManager.UnlockAll();
+		Assert.Equal(new[] { 2, 5, 3, 6, 1, 4, 7 }, TrophyManager.trophiesReadyToUnlock);
 		World.Run(2.1f);
 
 		Assert.Equal("Title", Host.SceneName);
 		Host.SetDataFolder(Application.persistentDataPath);
 		TrophyManager.Initialize();
-		TrophyManager.CheckTrophyAll(true);
 		Assert.All(TrophyManager.trophies, t => Assert.Equal(1, t));
 	}
 
