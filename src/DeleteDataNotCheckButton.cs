@@ -8,7 +8,7 @@ public class DeleteDataNotCheckButton : UIButton
 	{
 		base.Released ();
 
-        UIManager.SwitchUI(1);
+        UIManager.SwitchUI(LevelState.option);
 
     }
 }

@@ -27,7 +27,7 @@ public class EpicBackButton : UIButton {
 	{
 		
 		yield return null;
-		UIManager.SwitchUI (0);
+		UIManager.SwitchUI (UILayer.Home);
 
 	}
 

@@ -61,7 +61,7 @@ public class LevelDesign : MonoBehaviour {
 			}
 			hotspotCount ++;
 			TrophyManager.AddDataValue (TrophyManager.DataType.TotalHotSpots, 1);
-			if (hotspotCount > TrophyManager.dataCollector[2]) {
+			if (hotspotCount > TrophyManager.dataCollector[(int)TrophyManager.DataType.HotSpotsInOneGame]) {
 				TrophyManager.SetDataValue (TrophyManager.DataType.HotSpotsInOneGame, hotspotCount);
 			}
 

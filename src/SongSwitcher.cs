@@ -147,17 +147,17 @@ public class SongSwitcher : MonoBehaviour {
 						tapToStart = AssetHolder.GetTextValue("Trophy.LevelOne");
 						break;
 					case TrophyManager.TrophyGift.WhoYouAre:
-						int correct = TrophyManager.dataCollector[4];
+						int correct = TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalPlayTimes];
 						needToUnlock = 100 - correct;
 						tapToStart = AssetHolder.GetTextValue("Trophy.WhoYouAre");
 						break;
 					case TrophyManager.TrophyGift.Apocalypse:
-						int destroyRoad = TrophyManager.dataCollector[2];
+						int destroyRoad = TrophyManager.dataCollector[(int)TrophyManager.DataType.HotSpotsInOneGame];
 						needToUnlock = 5 - destroyRoad;
 						tapToStart = AssetHolder.GetTextValue("Trophy.Apocalypse");
 						break;
 					case TrophyManager.TrophyGift.HonestyNTime:
-						int saveRoad = TrophyManager.dataCollector[1];
+						int saveRoad = TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalHotSpots];
 						needToUnlock = 50 - saveRoad;
 						tapToStart = AssetHolder.GetTextValue("Trophy.HonestyNTime");
 						break;
@@ -165,7 +165,7 @@ public class SongSwitcher : MonoBehaviour {
 						tapToStart = AssetHolder.GetTextValue("Trophy.DoesntMatter");
 						break;
 					case TrophyManager.TrophyGift.StarDrive:
-						int star = TrophyManager.dataCollector[0];
+						int star = TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalScores];
 						needToUnlock = 10000 - star;
 						tapToStart = AssetHolder.GetTextValue("Trophy.StarDrive");
 						break;
@@ -193,17 +193,17 @@ public class SongSwitcher : MonoBehaviour {
 						tapToStart = AssetHolder.GetTextValue("Trophy.LevelOne") + "\n" + songProgress.ToString() + " / 50";
 						break;
 					case TrophyManager.TrophyGift.WhoYouAre:
-						int correct = TrophyManager.dataCollector[4];
+						int correct = TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalPlayTimes];
 						needToUnlock = 100 - correct;
 						tapToStart = AssetHolder.GetTextValue("Trophy.WhoYouAre") + "\n" + correct + " / 100";
 						break;
 					case TrophyManager.TrophyGift.Apocalypse:
-						int destroyRoad = TrophyManager.dataCollector[2];
+						int destroyRoad = TrophyManager.dataCollector[(int)TrophyManager.DataType.HotSpotsInOneGame];
 						needToUnlock = 5 - destroyRoad;
 						tapToStart = AssetHolder.GetTextValue("Trophy.Apocalypse") + "\n" + destroyRoad.ToString() + " / 5";
 						break;
 					case TrophyManager.TrophyGift.HonestyNTime:
-						int saveRoad = TrophyManager.dataCollector[1];
+						int saveRoad = TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalHotSpots];
 						needToUnlock = 50 - saveRoad;
 						tapToStart = AssetHolder.GetTextValue("Trophy.HonestyNTime") + "\n" + saveRoad.ToString() + " / 50";
 						break;
@@ -211,7 +211,7 @@ public class SongSwitcher : MonoBehaviour {
 						tapToStart = AssetHolder.GetTextValue("Trophy.DoesntMatter");
 						break;
 					case TrophyManager.TrophyGift.StarDrive:
-						int star = TrophyManager.dataCollector[0];
+						int star = TrophyManager.dataCollector[(int)TrophyManager.DataType.TotalScores];
 						needToUnlock = 10000 - star;
 						tapToStart = AssetHolder.GetTextValue("Trophy.StarDrive");
 						break;

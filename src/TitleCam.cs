@@ -249,7 +249,7 @@ public class TitleCam : MonoBehaviour
             }
             else
             {
-                UIManager.SwitchUI(0);
+                UIManager.SwitchUI(UILayer.Home);
             }
         }
     }

@@ -13,7 +13,7 @@ public class TitleOption : UIButton
 
 	public override void Released ()
 	{
-        UIManager.SwitchUI(1);
+        UIManager.SwitchUI(LevelState.option);
 	}
 
 	public void Update()

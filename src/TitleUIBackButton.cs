@@ -16,7 +16,7 @@ public class TitleUIBackButton : UIButton
 	{
 		
 		yield return null;
-		UIManager.SwitchUI(0);
+		UIManager.SwitchUI(UILayer.Home);
         
     }
 

@@ -122,13 +122,13 @@ public class TrophyManager : MonoBehaviour
 		for (int i = 0; i < (int)TrophyGift.TrophyCount; i++) {
 			TrophyManager.CheckTrophy(i, isIgnoreRecord);
 		}
-	    if (dataCollector[3] >= 300)
+	    if (dataCollector[(int)DataType.ScoreInOneGame] >= 300)
 	    {
             
             if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
                 SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById("ACHIEVEMENT_ID_SCORE_300");
             
-            if (dataCollector[3] >= 400)
+            if (dataCollector[(int)DataType.ScoreInOneGame] >= 400)
             {
                 
                 if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
@@ -208,7 +208,7 @@ public class TrophyManager : MonoBehaviour
                 {
                     TrophyHint.Play(tag);
 
-                    if (id != 0)
+                    if (trophy != TrophyGift.Lights)
                         trophiesReadyToUnlock.Add(id);
                 }
                 if (gpg != "NONE" &&
