@@ -79,14 +79,14 @@ public class AssetHolder : MonoBehaviour {
 	/// </summary>
 	void SpawnPlat(){
 		for(int i = 1;i<=3;i++){
-			Plat script = (Instantiate(Resources.Load("Prefabs/Plat")as GameObject)as GameObject).GetComponent<Plat>();
+			Plat script = Instantiate(Resources.Load("Prefabs/Plat")as GameObject).GetComponent<Plat>();
 			script.transform.parent = transform;
 			plats.Add(script);
 			script.gameObject.SetActive(false);
 		}
 	}
 	void SpawnDistrotion(){
-		distortionWave = (Instantiate(Resources.Load("Prefabs/DistortionWave") as GameObject)as GameObject).GetComponent<DistortionWave>();
+		distortionWave = Instantiate(Resources.Load("Prefabs/DistortionWave") as GameObject).GetComponent<DistortionWave>();
 		DontDestroyOnLoad(distortionWave.gameObject);
 		// The wave is kept across scene loads but starts with its renderer hidden.
 		distortionWave.meshRenderer.enabled = false;
@@ -97,13 +97,13 @@ public class AssetHolder : MonoBehaviour {
 	/// </summary>
 	void SpawnController(){
 		if(!Sfx.player){
-			(Instantiate(Resources.Load("Prefabs/SfxPlayer") as GameObject)as GameObject).SetActive(false);
+			Instantiate(Resources.Load("Prefabs/SfxPlayer") as GameObject).SetActive(false);
 		}
 		if(!Music.player){
-			(Instantiate(Resources.Load("Prefabs/MusicPlayer") as GameObject)as GameObject).SetActive(false);
+			Instantiate(Resources.Load("Prefabs/MusicPlayer") as GameObject).SetActive(false);
 		}
 		if(!ColorChanger.script){
-			(Instantiate(Resources.Load("Prefabs/ColorChanger") as GameObject)as GameObject).SetActive(false);
+			Instantiate(Resources.Load("Prefabs/ColorChanger") as GameObject).SetActive(false);
 		}
 	}
 	void SpawnUI(){
@@ -143,7 +143,7 @@ public class AssetHolder : MonoBehaviour {
 		SongSwitcher.dot = dots;
 	}
 	void SpawnPlayer(){
-		player = (Instantiate(Resources.Load("Prefabs/Player") as GameObject)as GameObject).GetComponent<PlayerBehavior>();
+		player = Instantiate(Resources.Load("Prefabs/Player") as GameObject).GetComponent<PlayerBehavior>();
 		player.transform.parent = transform;
 		player.gameObject.SetActive(false);
 	}
@@ -199,7 +199,7 @@ public class AssetHolder : MonoBehaviour {
 	void Update(){
 		// Aspect ratio times 16/9. A 1080x1920 portrait screen gives 1.0 and uses the full
 		// viewport; a square screen gives about 1.78 and turns the blur on.
-		screenRatioAdjust = (float)Screen.width / (float)Screen.height * 1.77777778f;
+		screenRatioAdjust = (float)Screen.width / Screen.height * 1.77777778f;
 
 		Camera cam = Camera.main;
 		// The full-screen rect is set again here so that a screen going back to a narrow aspect

@@ -228,7 +228,7 @@ public class LevelDesign : MonoBehaviour {
 
 		TrophyManager.SetDataValue (TrophyManager.DataType.ScoreInOneGame, score);
 
-		int n = (int)Mathf.Floor ((float)(score / 100)) - 1;
+		int n = (int)Mathf.Floor (score / 100) - 1;
 
 		if (score % 100 == 0 && n < PlayerBehavior.instance.scoreVoice.Length) {
 			Sfx.player.PlayVoice (PlayerBehavior.instance.scoreVoice [n]);

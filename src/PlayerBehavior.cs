@@ -76,7 +76,7 @@ public class PlayerBehavior : MonoBehaviour {
 		loop = GetComponentInChildren< ParticleSystem >();
 		colliderComponent = GetComponent< Collider2D >();
 		rigidbodyComponent = GetComponent< Rigidbody2D >();
-		tweenEffect = (GameObject)(Resources.Load("Prefabs/TweenEffect") as GameObject);
+		tweenEffect = Resources.Load("Prefabs/TweenEffect") as GameObject;
 		glowWave = Instantiate(Resources.Load("Prefabs/GlowWave") as GameObject).GetComponent< ParticleSystem >();
 		glowWave.transform.parent = this.transform;
 		glowWave.Stop();

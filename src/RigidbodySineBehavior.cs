@@ -36,6 +36,6 @@ public class RigidbodySineBehavior : MonoBehaviour {
 	void Do(float delta) {
 		var p = (Vector3)rigidbodyComponent.position;
 		p.x += delta * magnitude;
-		rigidbodyComponent.MovePosition((Vector2)p);
+		rigidbodyComponent.MovePosition(p);
 	}
 }

@@ -32,7 +32,7 @@ public class TextController : MonoBehaviour {
 	}
 
 	private void Update() {
-		currentScore = (int)LevelDesign.score;
+		currentScore = LevelDesign.score;
 		if (lastPoint != currentScore) {
 			lastPoint = currentScore;
 			param = 1f;
