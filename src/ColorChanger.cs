@@ -176,8 +176,8 @@ public class ColorChanger : MonoBehaviour
     Color GetColor(float length, float angle)
     {
         float r = 0;
-        float b = 120;
-        float d = 240;
+        float g = 120;
+        float b = 240;
 
         float test = Mathf.Abs(Mathf.DeltaAngle(angle, r)) / 120;
 
@@ -194,6 +194,20 @@ public class ColorChanger : MonoBehaviour
             r = colorMinLength;
         }
 
+        test = Mathf.Abs(Mathf.DeltaAngle(angle, g)) / 120;
+        if (test < 0.5f)
+        {
+            g = colorMaxLength;
+        }
+        else if (test >= 0.5f & test < 1f)
+        {
+            g = colorMinLength + 2 * (1-test) * (length - colorMinLength);
+        }
+        else
+        {
+            g = colorMinLength;
+        }
+
         test = Mathf.Abs(Mathf.DeltaAngle(angle, b)) / 120;
         if (test < 0.5f)
         {
@@ -208,21 +222,7 @@ public class ColorChanger : MonoBehaviour
             b = colorMinLength;
         }
 
-        test = Mathf.Abs(Mathf.DeltaAngle(angle, d)) / 120;
-        if (test < 0.5f)
-        {
-            d = colorMaxLength;
-        }
-        else if (test >= 0.5f & test < 1f)
-        {
-            d = colorMinLength + 2 * (1-test) * (length - colorMinLength);
-        }
-        else
-        {
-            d = colorMinLength;
-        }
-
-        Color result = new Color(r, b, d, 1);
+        Color result = new Color(r, g, b, 1);
         return result;
     }
 

@@ -25,9 +25,9 @@ public class UILayerTag : MonoBehaviour {
 	}
 	public void Flush(int currentLayer)
 	{
-		bool flag = layer == currentLayer;
-		gameObject.SetActive(flag);
-		if(flag)
+		bool enable = layer == currentLayer;
+		gameObject.SetActive(enable);
+		if(enable)
 			Init();
 	}
 }

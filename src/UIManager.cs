@@ -113,11 +113,10 @@ public class UIManager : MonoBehaviour
 	//raycast 작업은 게임씬과 비슷하다. 근데 사실 UI 카메라를 ray로 쏘는 것 자체가 이상하다
 	public static UIButton CheckButtonHit()
 	{
-		Vector2 touchPosWorld2D = Vector2.zero;
-		touchPosWorld2D = Input.GetTouch (0).position;
+		Vector2 touchPosScreen = Input.GetTouch (0).position;
 		UIButton uiButton = null;
 		
-		Vector3 pos = uiCamera.ScreenToWorldPoint(touchPosWorld2D);
+		Vector3 pos = uiCamera.ScreenToWorldPoint(touchPosScreen);
 		Collider2D collider = Physics2D.OverlapPoint(new Vector2(pos.x, pos.y), layerMask);
 		// Leaves the result null when nothing on the UI layer is hit or the hit object has no
 		// UIButton.
