@@ -165,8 +165,7 @@ public class ColorChanger : MonoBehaviour
         }
         foreach (Material rColor in randomColor)
         {
-            Color c = Color.white;
-            rColor.SetColor("_Color", c);
+            rColor.SetColor("_Color", Color.white);
         }
         foreach (Material mat in colorAInvert)
         {
@@ -222,8 +221,7 @@ public class ColorChanger : MonoBehaviour
             b = colorMinLength;
         }
 
-        Color result = new Color(r, g, b, 1);
-        return result;
+        return new Color(r, g, b, 1);
     }
 
     public void SetColorC(int no)

@@ -195,7 +195,6 @@ public class GameController : MonoBehaviour
     }
     void SendAnalystic()
     {
-        string d = "GameOver";
         Dictionary<string, object> data = new Dictionary<string, object>()
         {
             { "Score", LevelDesign.score },
@@ -205,6 +204,6 @@ public class GameController : MonoBehaviour
             { "IsInterrupt", isInterrupted.ToString()}
         };
 
-        Analytics.CustomEvent(d, data);
+        Analytics.CustomEvent("GameOver", data);
     }
 }
